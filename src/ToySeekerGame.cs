@@ -82,7 +82,7 @@ public class ToySeekerGame : MainGameScript
 		this.questionRandom = new Randomizer(this.AllItems);
 
 		// randomize the shelfs
-		this.shelfRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(this.Shelfs);
+		this.shelfRandom = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom>(this.Shelfs);
 
 		this.SetToysIndex();
 	}
