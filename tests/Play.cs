@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using EduUtils.Interface;
+using EduUtils.Visual;
 
 /// <summary>
 /// Drives a built scene as the example does, and keeps what it logs
@@ -25,6 +27,23 @@ public static class Play
     public static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 50); i++) Engine.Step(0.02f);
+    }
+
+    public static bool Won { get { return Log.Contains("Game over: won"); } }
+
+    public static bool Lost { get { return Log.Contains("Game over: lost"); } }
+
+    public static int Hearts(LifeHUD life)
+    {
+        return life.transform.Cast<Transform>().Count(heart => heart.gameObject.activeSelf);
+    }
+
+    /// <summary>
+    /// The index shown by the ObjectSequence on this object
+    /// </summary>
+    public static uint Shown(Transform sequence)
+    {
+        return sequence.GetComponent<ObjectSequence>().CurrentChildIndex;
     }
 
     /// <summary>
