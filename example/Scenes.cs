@@ -8,7 +8,8 @@ using EduUtils.Visual;
 
 public static class Scenes
 {
-    public static readonly string[] Names = { "BalonsPunchGame", "ButtoneCuLitereManager", "ClickTheLetterGame", "BouncingBall" };
+    public static readonly string[] Names = { "BalonsPunchGame", "ButtoneCuLitereManager", "ClickTheLetterGame", "DogPuzzleKey", "DogSimonSays",
+        "FormeGeometriceManager", "BouncingBall" };
 
     static Transform prefabs;
 
@@ -24,6 +25,9 @@ public static class Scenes
             case "BalonsPunchGame": return BalonsPunchGame();
             case "ButtoneCuLitereManager": return ButtoneCuLitereManager();
             case "ClickTheLetterGame": return ClickTheLetterGame();
+            case "DogPuzzleKey": return DogPuzzleKey();
+            case "DogSimonSays": return DogSimonSays();
+            case "FormeGeometriceManager": return FormeGeometriceManager();
             case "BouncingBall": return BouncingBall();
             default: return null;
         }
@@ -87,6 +91,95 @@ public static class Scenes
         }
         game.buttonSetPrefab = set;
         game.goodEffectPrefab = Fx("GoodFX");
+        return game;
+    }
+
+    static MonoBehaviour DogPuzzleKey()
+    {
+        var game = Add<DogPuzzleKey>("DogPuzzleKey");
+        game.Life = Life(3);
+        game.GoodFX = Clip("good");
+        game.BadFX = Clip("bad");
+        game.LevelSelector = Selector(2);
+        game.KeyNumbers = new[] { 3, 5 }.Select(keys =>
+        {
+            var level = Obj(keys + " keys", null, 0, -3.5f);
+            for (int k = 0; k < keys; k++)
+            {
+                Each<SpriteRenderer>(Sequence("key " + (k + 1), level.transform, Numbers, 2 * k - 4, 0, true)).setCurrentChildIndex(k);
+            }
+            level.SetActive(false);
+            return level;
+        }).ToArray();
+        game.Cage = Sequence("Cage", null, Numbers.Select(n => n + " dogs"), 0, 1);
+        for (int n = 0; n < Numbers.Length; n++)
+        {
+            for (int d = 0; d <= n; d++) Each<SpriteRenderer>(Sequence("dog", game.Cage.children[n].transform, new[] { "puppy" }, d - 2));
+        }
+        game.Door = Sequence("Door", null, new[] { "closed", "open" }, 3, 1);
+        game.KeyHole = Obj("KeyHole", null, 3, 0.5f);
+        game.StarFX = Fx("StarFX").GetComponent<ParticleSystem>();
+        game.ToAsk = 3;
+        return game;
+    }
+
+    static MonoBehaviour DogSimonSays()
+    {
+        var game = Add<DogSimonSays>("DogSimonSays");
+        game.Life = Life(3);
+        game.GoodFX = Clip("good");
+        game.BadFX = Clip("bad");
+        string[] dogs = { "dog 1", "dog 2", "dog 3", "dog 4" };
+        game.DogsAnimator = dogs.Select((name, i) =>
+        {
+            var dog = Add<Animator>(name, null, 4 * i - 6, 0, true);
+            Obj("idle", dog.transform);
+            Obj("eating", dog.transform).SetActive(false);
+            return dog;
+        }).ToArray();
+        game.dogsBarkFX = dogs.Select(name => Clip(name, 1)).ToArray();
+        game.dogsBarkDelay = dogs.Select(name => 0.3f).ToArray();
+        game.DogMouth = game.DogsAnimator.Select(dog => Obj("mouth", null, dog.transform.position.x + 0.5f, 0.5f)).ToArray();
+        game.BiscuitsPositions = game.DogsAnimator.Select(dog => Obj("biscuits", null, dog.transform.position.x, -2).transform).ToArray();
+        game.Biscuit = Prefab("Biscuit").AddComponent<SpriteRenderer>();
+        game.ReloadButton = Obj("ReloadButton", null, 7, 4, true);
+        game.StarFX = Fx("StarFX").GetComponent<ParticleSystem>();
+        game.ToAsk = 3;
+        return game;
+    }
+
+    static MonoBehaviour FormeGeometriceManager()
+    {
+        var game = Add<FormeGeometriceManager>("FormeGeometriceManager");
+        game.Life = Life(3);
+        // Level 1's variants come in pairs of one shape; level 2's groups each show another shape.
+        string[] pairs = { "circle", "circle", "square", "square", "triangle", "triangle" };
+        string[] shapes = { "circle", "square", "triangle", "star" };
+        game.GeometricShapesLevel1FX = pairs.Select(shape => Clip(shape, 1)).ToArray();
+        game.GeometricShapesLevel2FX = shapes.Select(shape => Clip(shape, 1)).ToArray();
+        game.backgroundMusicFX = Clip("music", 5);
+        game.GoodFX = Clip("good");
+        game.BadFX = Clip("bad");
+        var level1 = Obj("level 1 shapes");
+        for (int g = 0; g < 3; g++)
+        {
+            Each<BoxCollider2D>(Sequence("shape group", level1.transform, pairs.Select((shape, i) => shape + (i % 2 == 0 ? " red" : " blue")), 4 * g - 4));
+        }
+        var level2 = Obj("level 2 shapes");
+        for (int g = 0; g < shapes.Length; g++)
+        {
+            Each<BoxCollider2D>(Sequence("shape group", level2.transform, shapes, 3 * g - 4.5f)).setCurrentChildIndex(g);
+        }
+        level1.SetActive(false);
+        level2.SetActive(false);
+        game.Levels = new[] { level1.transform, level2.transform };
+        game.Bar = Add<ScalingBar>("Bar", null, 0, 4.5f);
+        game.PersonDancings = new[] { Add<Animator>("Girl", null, -7, -3), Add<Animator>("Boy", null, 7, -3) };
+        game.LevelSelector = Selector(2);
+        game.ListenButton = Obj("ListenButton", null, 7, 4, true);
+        game.StarFX = Fx("StarFX");
+        game.ToAsk = new[] { 3, 4 };
+        game.maxTime = new[] { 8f, 6f };
         return game;
     }
 
@@ -154,12 +247,33 @@ public static class Scenes
         return fx.AddComponent<ParticleSystemCleaner>();
     }
 
+    /// <summary>
+    /// Adds the component to each child of the sequence
+    /// </summary>
+    static ObjectSequence Each<T>(ObjectSequence sequence) where T : Component, new()
+    {
+        foreach (GameObject child in sequence.children) child.AddComponent<T>();
+        return sequence;
+    }
+
+    /// <summary>
+    /// A level chooser with a button for each level
+    /// </summary>
+    static GradiDificultySelector Selector(int levels)
+    {
+        var selector = Add<GradiDificultySelector>("LevelSelector");
+        for (int i = 0; i < levels; i++) Obj("level " + (i + 1), selector.transform, 3 * i - 1.5f, 0, true);
+        return selector;
+    }
+
     static LifeHUD Life(int hearts)
     {
         var life = Add<LifeHUD>("Life", null, -8, 4.5f);
         for (int i = 0; i < hearts; i++) Obj("heart", life.transform, i);
         return life;
     }
+
+    static readonly string[] Numbers = { "1", "2", "3", "4", "5" };
 
     /// <summary>
     /// A button's states; 2 is found
