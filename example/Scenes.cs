@@ -3,13 +3,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using DG.Tweening;
 using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static class Scenes
 {
     public static readonly string[] Names = { "BalonsPunchGame", "ButtoneCuLitereManager", "ClickTheLetterGame", "DogPuzzleKey", "DogSimonSays",
-        "FormeGeometriceManager", "BouncingBall" };
+        "FormeGeometriceManager", "GiftsMinerGame", "PopPopMonkeyManager", "ToySeekerGame", "BouncingBall" };
 
     static Transform prefabs;
 
@@ -28,6 +29,9 @@ public static class Scenes
             case "DogPuzzleKey": return DogPuzzleKey();
             case "DogSimonSays": return DogSimonSays();
             case "FormeGeometriceManager": return FormeGeometriceManager();
+            case "GiftsMinerGame": return GiftsMinerGame();
+            case "PopPopMonkeyManager": return PopPopMonkeyManager();
+            case "ToySeekerGame": return ToySeekerGame();
             case "BouncingBall": return BouncingBall();
             default: return null;
         }
@@ -183,6 +187,138 @@ public static class Scenes
         return game;
     }
 
+    static MonoBehaviour GiftsMinerGame()
+    {
+        var game = Add<GiftsMinerGame>("GiftsMinerGame");
+        game.lifeHud = Life(3);
+        game.goodFX = Clip("good");
+        game.badFX = Clip("bad");
+        game.clickFX = Clip("click");
+        // The scene's animation: the crane's rail sways 4 either way of the middle, so the game's
+        // own crane tweens move the crane on it.
+        var rail = Obj("crane rail", null, 0, 4);
+        DOTween.To(() => 0, p => rail.transform.position = new Vector3(4 * Mathf.Sin(2 * Mathf.PI * p), 4), 1, 6)
+            .SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetId("CRANE");
+        game.Crane = Obj("Crane", rail.transform).transform;
+        game.Crane.gameObject.AddComponent<BoxCollider2D>();
+        game.moveTarget = Obj("moveTarget", game.Crane, 0, -7).transform;
+        game.ClawCenterPoint = Obj("ClawCenterPoint", game.Crane, 0, -0.6f).transform;
+        game.Claws = new[] { Obj("claw left", game.Crane, -0.4f).transform, Obj("claw right", game.Crane, 0.4f).transform };
+        for (float x = -9; x <= 9; x += 1.5f) Obj("wall", null, x, -3.5f, true);
+        game.tapScreen = Obj("tapScreen", null, 0, -5, true).transform;
+        game.starsFX = Fx("starsFX");
+        game.Kids = Enumerable.Range(0, 3).Select(i =>
+        {
+            var kid = Sequence("kid", null, new[] { "girl", "boy" }, 2.5f * i - 8, -4.5f);
+            foreach (GameObject variant in kid.children) Fill(variant.AddComponent<ObjectSequence>(), new[] { "waiting", "happy" });
+            kid.gameObject.SetActive(false);
+            return kid;
+        }).ToArray();
+        game.ToysSequence = Catchables("ToysSequence", "gift", "bear", "car", "doll", "ball");
+        game.GiftsSequence = Catchables("GiftsSequence", "gift", "cadou red", "cadou blue");
+        game.fruitsSequence = Catchables("fruitsSequence", "fruit", "apple", "pear", "banana");
+        var fade = Add<SpriteRenderer>("fadeScreen");
+        fade.color = Color.black;
+        fade.gameObject.SetActive(false);
+        game.fadeScreen = fade;
+        game.bar = Add<ScalingBar>("bar", null, 0, 4.8f);
+        game.topLeft = Obj("topLeft", null, -6, 0).transform;
+        game.bottomRight = Obj("bottomRight", null, 6, -2.5f).transform;
+        game.levelIndex = 0;
+        game.minimumRange = 1.5f;
+        game.maxTimePerRound = 40;
+        game.increasePrecentageIndex = 20;
+        return game;
+    }
+
+    /// <summary>
+    /// A prefab sequence at scale 0 of tagged things the crane can catch
+    /// </summary>
+    static ObjectSequence Catchables(string name, string tag, params string[] children)
+    {
+        var sequence = Each<SpriteRenderer>(Each<PolygonCollider2D>(Fill(Prefab(name).AddComponent<ObjectSequence>(), children)));
+        sequence.children.ForEach(child => child.tag = tag);
+        sequence.transform.localScale = Vector3.zero;
+        return sequence;
+    }
+
+    static MonoBehaviour PopPopMonkeyManager()
+    {
+        var game = Add<PopPopMonkeyManager>("PopPopMonkeyManager");
+        game.Life = Life(3);
+        game.HeraGoodFX = Clip("hera laughs");
+        game.HeraBadFX = Clip("hera sighs");
+        game.BadFX = Clip("bad");
+        game.hammerPoofFX = Clip("poof", 1);
+        game.Characters = new[] { Character<PopPopHera>("PopPopHera", "hera", 0), Character<PopPopMonkey>("PopPopMonkey", "monkey", 1) };
+        game.Holes = Enumerable.Range(0, 6).Select(i => Obj("hole", null, 4 * (i % 3) - 4, i < 3 ? 1 : -2.5f).transform).ToArray();
+        game.Hammer = Prefab("Hammer").AddComponent<SpriteRenderer>().transform;
+        game.PoofFX = Fx("PoofFX").GetComponent<ParticleSystem>();
+        game.ToAsk = 3;
+        game.MonkeySpawnInterval = 1.5f;
+        return game;
+    }
+
+    /// <summary>
+    /// A character prefab whose sequence is on its root; Hera's variants hold the idle, hit and
+    /// not-hit heads
+    /// </summary>
+    static PopPopMonkey Character<T>(string name, string variant, int type) where T : PopPopMonkey, new()
+    {
+        var character = Prefab(name).AddComponent<T>();
+        character.type = type;
+        character.CharacterSequence = Each<BoxCollider2D>(Fill(character.gameObject.AddComponent<ObjectSequence>(), new[] { variant + " 1", variant + " 2" }));
+        foreach (GameObject v in character.CharacterSequence.children.Where(v => type == 0))
+        {
+            Obj("idle head", v.transform);
+            Obj("hit head", v.transform).SetActive(false);
+            Obj("not hit head", v.transform).SetActive(false);
+        }
+        return character;
+    }
+
+    static MonoBehaviour ToySeekerGame()
+    {
+        var game = Add<ToySeekerGame>("ToySeekerGame");
+        game.lifeHud = Life(3);
+        game.goodFX = Clip("good");
+        game.badFX = Clip("bad");
+        string[] shelves = { "top", "middle", "bottom" };
+        game.Shelfs = shelves.Select((shelf, i) =>
+        {
+            var obj = Obj("shelf " + shelf, null, 6, 2.5f - 2.5f * i);
+            obj.AddComponent<BoxCollider2D>();
+            for (int k = 0; k < 2; k++) Obj("slot", obj.transform, k - 0.5f, 0.5f).SetActive(false);
+            return obj.transform;
+        }).ToArray();
+        game.ShelfClips = shelves.Select(shelf => Clip("shelf " + shelf)).ToArray();
+        game.HandsClips = new[] { Clip("left hand"), Clip("right hand") };
+        game.FrontVoiceClips = Toys.Take(7).Select(toy => Clip("in front of " + toy)).ToArray();
+        game.BackVoiceClips = Toys.Take(7).Select(toy => Clip("behind " + toy)).ToArray();
+        game.listenButton = Obj("listenButton", null, 7, 4.5f).AddComponent<CircleCollider2D>().transform;
+        // Sequence 1 of an item stands in front of sequence 0; the hands hold a toy each.
+        var hands = Obj("hands", null, -7);
+        ToyRow("right hand", hands.transform, 0.5f);
+        ToyRow("left hand", hands.transform, -0.5f).setCurrentChildIndex(1);
+        game.AllItems = new[] { hands.transform }.Concat(Enumerable.Range(1, 3).Select(n =>
+        {
+            var item = Obj("item " + n, null, 3 * n - 6);
+            ToyRow("back", item.transform, 0.5f);
+            ToyRow("front", item.transform, -0.5f);
+            return item.transform;
+        })).ToArray();
+        game.starFX = Fx("starFX");
+        game.toAsk = 3;
+        return game;
+    }
+
+    static ObjectSequence ToyRow(string name, Transform item, float y)
+    {
+        return Each<BoxCollider2D>(Each<SpriteRenderer>(Sequence(name, item, Toys, 0, y)));
+    }
+
+    static readonly string[] Toys = { "ball", "car", "doll", "bear", "duck", "drum", "kite", "boat", "train", "robot", "horse", "plane", "top", "blocks" };
+
     static MonoBehaviour BouncingBall()
     {
         var ball = Obj("ball").AddComponent<BouncingBall>();
@@ -213,7 +349,14 @@ public static class Scenes
     /// </summary>
     static ObjectSequence Sequence(string name, Transform parent, IEnumerable<string> children, float x = 0, float y = 0, bool click = false)
     {
-        var sequence = Add<ObjectSequence>(name, parent, x, y, click);
+        return Fill(Add<ObjectSequence>(name, parent, x, y, click), children);
+    }
+
+    /// <summary>
+    /// Gives the sequence children with these names, showing the first
+    /// </summary>
+    static ObjectSequence Fill(ObjectSequence sequence, IEnumerable<string> children)
+    {
         sequence.children = children.Select(child => Obj(child, sequence.transform)).ToList();
         sequence.setCurrentChildIndex(0);
         return sequence;

@@ -126,7 +126,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
                     now.Add((a, b));
-                    if (touching.Contains((a, b))) continue;
+                    if (touching.Contains((a, b)) || !a.enabled || !b.enabled) continue;
                     foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(m, "OnTriggerEnter2D", b);
                     foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(m, "OnTriggerEnter2D", a);
                 }
