@@ -139,7 +139,14 @@ namespace DG.Tweening
             return found.Count == 0 ? null : found;
         }
 
-        static List<Tween> Alive() { return tweens.Where(t => !t.killed).ToList(); }
+        /// <summary>
+        /// The running tweens; none once the scene that held the updater is gone
+        /// </summary>
+        static List<Tween> Alive()
+        {
+            if (updater == null) tweens.Clear();
+            return tweens.Where(t => !t.killed).ToList();
+        }
     }
 
     /// <summary>
