@@ -3,7 +3,9 @@ using System.Linq;
 using DG.Tweening;
 using EduUtils.GameUtil;
 using EduUtils.GameUtil.RandomizerRules;
+using EduUtils.Sound;
 using EduUtils.Visual;
+using EduUtils.Visual.FadeScreen;
 using UnityEngine;
 using Xunit;
 
@@ -79,5 +81,44 @@ public class EduUtilsTests
         for (int i = 0; i < 45; i++) Engine.Step(0.02f);
         Assert.Equal(new[] { owner, other }, received);
         Assert.Equal(2f, owner.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void SoundManagerPlaysAtTheLayersVolumeAndTellsWhenASoundEnds()
+    {
+        Engine.Reset();
+        SoundManager.reset();
+        var manager = SoundManager.getInstance();
+        var voice = manager.addSound(AudioClip.Create("voice", 1000, 1, 1000, false), SoundMainType.VOICE);
+        var music = manager.addSound(AudioClip.Create("music", 5000, 1, 1000, false), "BACKGROUND");
+        manager.getLayerByName("BACKGROUND").Volume = 0.5f;
+        AudibleSound ended = null;
+        voice.Play().SoundComplete += sound => ended = sound;
+        AudibleSound background = manager.Play(music);
+        Assert.Equal(0.5f, background.Source.volume);
+        Play.Wait(0.5f);
+        Assert.True(manager.IsPlaying(voice));
+        Assert.Null(ended);
+        manager.getLayerByName("BACKGROUND").Volume = 0.125f;
+        Play.Wait(0.6f);
+        Assert.False(manager.IsPlaying(voice));
+        Assert.Same(voice, ended.Clip);
+        Assert.Equal(0.125f, background.Source.volume);
+        manager.StopAll();
+        Assert.False(manager.IsPlaying(music));
+    }
+
+    [Fact]
+    public void FadeScreenIsCoveredAtFadeInAndUncoveredAtFadeOut()
+    {
+        Engine.Reset();
+        var fade = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "foreground9");
+        var sprite = fade.GetComponent<SpriteRenderer>();
+        Assert.Equal(0f, sprite.color.a);
+        var seen = new List<(FadeState, float)>();
+        fade.FadeEvent += (target, state) => seen.Add((state, sprite.color.a));
+        fade.FadeInOut(0.4f, 0.2f);
+        Play.Wait(1);
+        Assert.Equal(new[] { (FadeState.FADE_IN, 1f), (FadeState.FADE_OUT, 0f) }, seen);
     }
 }
