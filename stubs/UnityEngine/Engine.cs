@@ -58,6 +58,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             invokes.Clear();
             routines.Clear();
+            awoken.Clear();
+            started.Clear();
             touching.Clear();
             clock = 0;
             Time.time = 0;
