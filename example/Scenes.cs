@@ -228,6 +228,8 @@ public static class Scenes
         game.minimumRange = 1.5f;
         game.maxTimePerRound = 40;
         game.increasePrecentageIndex = 20;
+        // Clicks are taken only once the pop-in has ended and the timer has started.
+        game.canClick = false;
         return game;
     }
 
@@ -296,10 +298,11 @@ public static class Scenes
         game.FrontVoiceClips = Toys.Take(7).Select(toy => Clip("in front of " + toy)).ToArray();
         game.BackVoiceClips = Toys.Take(7).Select(toy => Clip("behind " + toy)).ToArray();
         game.listenButton = Obj("listenButton", null, 7, 4.5f).AddComponent<CircleCollider2D>().transform;
-        // Sequence 1 of an item stands in front of sequence 0; the hands hold a toy each.
+        // Sequence 1 of an item stands in front of sequence 0; the hands hold a toy each, the two
+        // that items never show.
         var hands = Obj("hands", null, -7);
-        ToyRow("right hand", hands.transform, 0.5f);
-        ToyRow("left hand", hands.transform, -0.5f).setCurrentChildIndex(1);
+        ToyRow("right hand", hands.transform, 0.5f).setCurrentChildIndex(2);
+        ToyRow("left hand", hands.transform, -0.5f).setCurrentChildIndex(3);
         game.AllItems = new[] { hands.transform }.Concat(Enumerable.Range(1, 3).Select(n =>
         {
             var item = Obj("item " + n, null, 3 * n - 6);
