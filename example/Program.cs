@@ -23,7 +23,7 @@ public static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             {
-                for (int i = 0; i < Math.Round(seconds * 50); i++) Engine.Step(0.02f);
+                Wait(seconds);
             }
             else if (words.Length == 1 && words[0] == "show")
             {
@@ -40,6 +40,14 @@ public static class Program
             }
         }
         return 0;
+    }
+
+    /// <summary>
+    /// Runs the frames of this many seconds, 50 a second
+    /// </summary>
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds * 50); i++) Engine.Step(0.02f);
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public static class Play
 
     public static void Wait(float seconds)
     {
-        for (int i = 0; i < Math.Round(seconds * 50); i++) Engine.Step(0.02f);
+        Program.Wait(seconds);
     }
 
     public static bool Won { get { return Log.Contains("Game over: won"); } }

@@ -111,13 +111,12 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>()
-                .Where(b => b.enabled).ToList();
+            return Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
         }
 
         static void Physics(float dt)
         {
-            var active = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+            Component[] active = Object.FindObjectsOfType<Component>();
             foreach (Rigidbody2D body in active.OfType<Rigidbody2D>()) body.transform.localPosition += (Vector3)(body.velocity * dt);
             var colliders = active.OfType<Collider2D>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
