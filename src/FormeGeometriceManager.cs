@@ -205,9 +205,10 @@ public class FormeGeometriceManager : MainGameScript
             {
                 CanClick = false;
                 sManager.Play(GoodFXClip);
-                // Stops a pending replay from an earlier wrong click so it does not restart the
-                // timer after a correct answer.
+                // Stops a pending replay from an earlier wrong click, and the prompt's pending bar
+                // start, so neither starts the timer after a correct answer.
                 StopCoroutine("BadClick");
+                StopCoroutine("GeometricShapeAudio");
                 Debug.Log("Good");
                 PersonsAnim("dancing");
                 if(!sManager.IsPlaying(backgroundMusicFXClip))
@@ -303,7 +304,7 @@ public class FormeGeometriceManager : MainGameScript
         GeometricShapeAsked = Levels[CurrentLevel].GetChild(index);
         // Wrong-click memory is per question and is cleared whenever a new shape is asked.
         ShapeBadClick.Clear();
-        StartCoroutine(GeometricShapeAudio());
+        StartCoroutine("GeometricShapeAudio");
     }
 
     /// <summary>

@@ -218,9 +218,8 @@ public class PopPopMonkeyManager : MainGameScript
 				Debug.Log("Good");
 				StartCoroutine(HeraAngryAudio());
                 asked++;
-                // Like the other games, the win comes on the call after ToAsk good hits, because
-                // asked is incremented first.
-                if (asked > ToAsk)
+                // asked is incremented first, so the ToAsk-th good hit wins.
+                if (asked >= ToAsk)
                 {
                     Debug.Log("End Game Good");
                     StopCoroutine("SpawnMonkey");

@@ -63,7 +63,9 @@ public class DogsAndShapesTests
         {
             Assert.False(game.gameIsDead);
             Engine.Click(Shapes(game).First(shape => shape.name.StartsWith(Prompt())));
-            Play.Wait(1);
+            // Answered before the bar of the last prompt started: the next prompt gets a full bar.
+            Play.Wait(0.9f);
+            Assert.Equal(100, game.Bar.precentage);
         }
         Assert.True(Play.Won);
     }

@@ -50,7 +50,7 @@ public class MinerMonkeyToysTests
         }
         Assert.True(monkeyHit);
         Assert.Equal(2, Play.Hearts(game.Life));
-        Assert.Equal(game.ToAsk + 1, game.asked);
+        Assert.Equal(game.ToAsk, game.asked);
         Assert.True(Play.Won);
     }
 
