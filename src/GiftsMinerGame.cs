@@ -171,8 +171,7 @@ public class GiftsMinerGame : MainGameScript
 
     void spawnCurrentObject(ObjectSequence currentObjectSequence, Randomizer objectRandomizer)
     {
-        ObjectSequence toys = null;
-        toys = Instantiate(currentObjectSequence, GetRandomPosition(), Quaternion.identity);
+        ObjectSequence toys = Instantiate(currentObjectSequence, GetRandomPosition(), Quaternion.identity);
         toys.setCurrentChildIndex(objectRandomizer.getRandom(false));
 
         this.SpawnedGifts.Add(toys.transform);
@@ -389,8 +388,7 @@ public class GiftsMinerGame : MainGameScript
 
         for (int i = 0; i < toysDropped.Length; i++)
         {
-            ObjectSequence toys = null;
-            toys = Instantiate(ToysSequence, target.position, Quaternion.identity);
+            ObjectSequence toys = Instantiate(ToysSequence, target.position, Quaternion.identity);
             toys.setCurrentChildIndex(toysRandomizer.getRandom(false));
             toys.CurrentChild.GetComponent<PolygonCollider2D>().enabled = false;
             var currentRenderer = toys.CurrentChild.GetComponent<SpriteRenderer>();

@@ -202,9 +202,7 @@ public class ToySeekerGame : MainGameScript
 		{
 			askedShelfIndex = shelfRandom.getRandom();
 		} while (this.hasPlace(askedShelfIndex));
-		string soundToAsk = string.Empty;
-		soundToAsk = shelfSoundArray[this.askedShelfIndex];
-		soundName = soundToAsk;
+		soundName = shelfSoundArray[this.askedShelfIndex];
         MakeSound(null, MouseEventType.CLICK);
         DoSoundClip();
         for (int i = 0; i < this.Shelfs.Length; i++)
