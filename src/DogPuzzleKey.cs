@@ -72,7 +72,7 @@ public class DogPuzzleKey : MainGameScript
         sManager = SoundManager.getInstance();
         GoodFXClip = sManager.addSound(this.GoodFX, SoundMainType.SFX);
         BadFXClip = sManager.addSound(this.BadFX, SoundMainType.SFX);
-        LevelSelector.GetComponent<GradiDificultySelector>().LevelSelcted += new UnityAction<int>(LevelLoad);
+        LevelSelector.LevelSelcted += new UnityAction<int>(LevelLoad);
         CanClick = true;
     }
 

@@ -137,8 +137,7 @@ public class DogSimonSays : MainGameScript
 
     private void doReload(GameObject target, MouseEventType type)
     {
-        // Non-short-circuit & is used; with two bools the result is the same.
-        if (type == MouseEventType.CLICK & CanClick == true)
+        if (type == MouseEventType.CLICK && CanClick == true)
         {
             CanClick = false;
             ReloadLevel();
